@@ -46,7 +46,7 @@ namespace RemoveDevicePathFromRegistryKey
                         string strUnifiedPath = strPath.Trim();
 
                         strUnifiedPath = strUnifiedPath.Trim(@"\".ToCharArray());
-                        if (strUnifiedPath.ToLower().IndexOf(strFolderPath.ToLower()) > -1)
+                        if (strUnifiedPath.ToLower() == strFolderPath.ToLower())
                         {
                             continue;
                         }
