@@ -36,7 +36,12 @@ namespace RemoveDevicePathFromRegistryKey
                 {
                     // A missing key or a non-string DevicePath throws here, and the catch below
                     // ends the run with nothing written.
-                    string strDevicePath = (cWindowsKey.GetValue("DevicePath") as string).Trim();
+                    string strDevicePath = (cWindowsKey.GetValue
+                        (
+                            "DevicePath",
+                            null,
+                            Microsoft.Win32.RegistryValueOptions.DoNotExpandEnvironmentNames
+                        ) as string).Trim();
 
                     string[] astrDevicePath = strDevicePath.Split(";".ToCharArray());
 
@@ -59,7 +64,7 @@ namespace RemoveDevicePathFromRegistryKey
                     strNewDevicePath = strNewDevicePath.Trim(";".ToCharArray());
                     // This write is the last step, so any earlier failure leaves the registry
                     // value unchanged.
-                    cWindowsKey.SetValue("DevicePath", strNewDevicePath);
+                    cWindowsKey.SetValue("DevicePath", strNewDevicePath, cWindowsKey.GetValueKind("DevicePath"));
                 }
             }
             catch (Exception)
