@@ -8,16 +8,16 @@ namespace RemoveDevicePathFromRegistryKey
         ///  The main entry point for the application.
         /// </summary>
         [STAThread]
-        static void Main(string[] commandLinearAs)
+        static void Main(string[] commandLineArgs)
         {
             try
             {
-                if (commandLinearAs.Length < 1)
+                if (commandLineArgs.Length < 1)
                 {
                     return;
                 }
 
-                string strFolderPath = commandLinearAs[0].Trim();
+                string strFolderPath = commandLineArgs[0].Trim();
                 // Surrounding backslashes are dropped so that "\C:\Drivers\" and "C:\Drivers"
                 // compare alike.
                 strFolderPath = strFolderPath.Trim(@"\".ToCharArray());
